@@ -23,6 +23,19 @@ public class LevelDesigning{
 
 }
 
+/// <summary>
+/// The bike's HUD, filled by GameManager.ShowBikeUI.
+/// </summary>
+[System.Serializable]
+
+public class BikeUIClass{
+
+	public Image tachometerNeedle;
+	public Image barShiftGUI;
+	public Text speedText;
+	public Text GearText;
+}
+
 public class GameManager : MonoBehaviour
 {
 	/// <summary>
@@ -194,6 +207,7 @@ public class GameManager : MonoBehaviour
 		// With Control preference 1, the steering-wheel widget drives steering for whichever
 		// control group is active: group 0 steers the bike, group 1 the car.
 		if (controlsType [0].activeInHierarchy) {
+			ShowBikeUI ();
 			if (PlayerPrefs.GetInt ("Control") == 1) {
 				bikeScript.steer = SteeringWheel.GetClampedValue ();
 			}
@@ -550,8 +564,8 @@ public class GameManager : MonoBehaviour
 		}
 
 		// Progress advances only when the highest unlocked level is finished, so replaying earlier
-		// levels unlocks nothing.
-		if (LevelSelection.levelNo == PlayerPrefs.GetInt ("Levels")) {
+		// levels unlocks nothing, and it stops at level 9, the last.
+		if (LevelSelection.levelNo == PlayerPrefs.GetInt ("Levels") && LevelSelection.levelNo < 9) {
 			PlayerPrefs.SetInt ("Levels", PlayerPrefs.GetInt ("Levels") + 1);
 		}
 
@@ -879,7 +893,8 @@ public class GameManager : MonoBehaviour
 	public void Purchase(Sdkbox.Product name){
 
 		if (name.name == "RemoveAds") {
-
+			PluginsInitialization.isRemoveAds = true;
+			RemoveAdsFunction ();
 		}
 
 	}

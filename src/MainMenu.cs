@@ -123,22 +123,22 @@ public class MainMenu : MonoBehaviour
         else if (name == "Steering")
         {
 
-            // The steering choice is stored under "SteeringInputValue": 0 steering, 1 buttons, 2
-            // tilt.
-            PlayerPrefs.SetInt("SteeringInputValue", 0);
+            // The control choice is stored under "Control", which the gameplay reads: 0 buttons, 1
+            // steering, 2 tilt.
+            PlayerPrefs.SetInt("Control", 1);
 
         }
 
         else if (name == "Buttons")
         {
 
-            PlayerPrefs.SetInt("SteeringInputValue", 1);
+            PlayerPrefs.SetInt("Control", 0);
         }
 
         else if (name == "Tilt")
         {
 
-            PlayerPrefs.SetInt("SteeringInputValue", 2);
+            PlayerPrefs.SetInt("Control", 2);
         }
 
 
@@ -190,10 +190,13 @@ public class MainMenu : MonoBehaviour
 
         else if (name == "Music")
         {
+            PlayerPrefs.SetInt("Music", PlayerPrefs.GetInt("Music") == 1 ? 0 : 1);
+            music_source.mute = PlayerPrefs.GetInt("Music") == 0;
         }
         else if (name == "Sound")
         {
-
+            PlayerPrefs.SetInt("Sound", PlayerPrefs.GetInt("Sound") == 1 ? 0 : 1);
+            sound_source.mute = PlayerPrefs.GetInt("Sound") == 0;
         }
 
 

@@ -26,6 +26,7 @@ public class UserConsent : MonoBehaviour
             // On later launches ads start straight away and hiding the object schedules the main
             // scene through OnDisable.
             ConsoliAds.Instance.initialize(true);
+            PluginsInitialization.isPluginInitialized = true;
         }
     }
 
@@ -71,6 +72,7 @@ public class UserConsent : MonoBehaviour
     {
         PluginsInitialization.isConsent = true;
         ConsoliAds.Instance.initialize(true);
+        PluginsInitialization.isPluginInitialized = true;
         gameObject.SetActive(false);
         // Stored last, after ads are started.
         PlayerPrefs.SetInt("UserConsent", 1);
