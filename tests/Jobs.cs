@@ -182,8 +182,10 @@ public class Jobs : Play
         Assert.NotNull(Find("CarControls"));
         Do("enter Change Car");
         Assert.True(car.activeSelf);
+        car.transform.position = new Vector3(7, 0, 90);
         Do("wait 3.1", "enter Change Car");
         Assert.True(bike.activeSelf);
+        Assert.Equal(car.transform.position, bike.transform.position);
         Assert.False(car.activeSelf);
     }
 
