@@ -102,6 +102,7 @@ public class CheckPoint : MonoBehaviour
         else if(col.CompareTag("Bike") && temp != true)
         {
             temp = true;
+            StartCoroutine(m_Wait(3f));
         }
     }
     #endregion Monobehaviour callbacks

@@ -276,7 +276,7 @@ public class GameManager : MonoBehaviour
 		if(restTime==0)
 		{
 			myRigidbody.AddForce(Vector3.up*500000);
-			myRigidbody.MoveRotation(Quaternion.Euler(0, transform.eulerAngles.y, 0));
+			myRigidbody.MoveRotation(Quaternion.Euler(0, myRigidbody.transform.eulerAngles.y, 0));
 			restTime = 2;
 		}
 
@@ -573,7 +573,7 @@ public class GameManager : MonoBehaviour
 
 
 		string timeMinute = Mathf.Floor(PlayerPrefs.GetFloat ("Timer" + LevelSelection.levelNo) / 60).ToString("00");
-		string timeSeconds = (PlayerPrefs.GetFloat ("Timer" + LevelSelection.levelNo) % 60).ToString("00");
+		string timeSeconds = Mathf.Floor(PlayerPrefs.GetFloat ("Timer" + LevelSelection.levelNo) % 60).ToString("00");
 
 		txtbestTime.text = string.Format("{0:0}:{1:00}", timeMinute, timeSeconds);
 
@@ -588,7 +588,7 @@ public class GameManager : MonoBehaviour
 		}
 		else if (m_levelTimer < getLevelsProps.levelTimer/4) {
 
-			Stars [0].SetActive (false);
+			Stars [0].SetActive (true);
 			Stars [1].SetActive (false);
 			Stars [2].SetActive (false);
 		}

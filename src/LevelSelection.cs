@@ -67,7 +67,7 @@ public class LevelSelection : MonoBehaviour {
 
 			// A level never finished has no saved time and shows "00:00".
 			string timeMinute = Mathf.Floor(PlayerPrefs.GetFloat ("Timer" + i) / 60).ToString("00");
-			string timeSeconds = (PlayerPrefs.GetFloat ("Timer" + i) % 60).ToString("00");
+			string timeSeconds = Mathf.Floor(PlayerPrefs.GetFloat ("Timer" + i) % 60).ToString("00");
 
 			bestTimeText[i].text = string.Format("{0:0}:{1:00}", timeMinute, timeSeconds);
 

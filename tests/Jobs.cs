@@ -151,7 +151,7 @@ public class Jobs : Play
         GameObject bike = Find("Bike");
         bike.transform.position = new Vector3(5, 0, 40);
         bike.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 20);
-        Do("enter CheckPoint Player", "exit CheckPoint Player", "wait 0.5");
+        Do("enter CheckPoint Bike", "wait 3.1", "enter CheckPoint Player", "exit CheckPoint Player", "wait 0.5");
         GameObject car = Find("Car");
         Assert.False(bike.activeSelf);
         Assert.Equal(bike.transform.position, car.transform.position);
@@ -265,9 +265,9 @@ public class Jobs : Play
         Assert.Equal(("42", "3"), (manager.BikeUI.speedText.text, manager.BikeUI.GearText.text));
         Assert.Equal(-90, manager.BikeUI.tachometerNeedle.rectTransform.eulerAngles.z);
         Assert.Equal(0.5f, manager.BikeUI.barShiftGUI.rectTransform.localScale.x);
-        bike.transform.rotation = Quaternion.Euler(40, 0, 70);
+        bike.transform.rotation = Quaternion.Euler(40, 90, 70);
         Do("RestBike");
-        Assert.Equal(new Vector3(0, 0, 0), bike.transform.eulerAngles);
+        Assert.Equal(new Vector3(0, 90, 0), bike.transform.eulerAngles);
         Do("RestBike", "wait 1.5", "RestBike");
         Assert.Equal(500000, manager.myRigidbody.velocity.y);
         Do("wait 0.6", "RestBike");

@@ -18,7 +18,7 @@ public class Rules : Play
     [Theory]
     [InlineData(60, 0, 3, 30)]
     [InlineData(30, 50, 2, 50)]
-    [InlineData(20, 90, 0, 70)]
+    [InlineData(20, 90, 1, 70)]
     public void FinishRatesStarsByTimeLeftAndKeepsTheBetterTime(float left, float best, int stars, float kept)
     {
         PlayerPrefs.SetFloat("Timer0", best);
