@@ -10,7 +10,7 @@ public class Change : MonoBehaviour
 {
     public GameObject Bike;
     public GameObject Car;
-    private bool temp;
+    private bool locked;
     private int count;
     #region Monobehaviour callbacks
     /// <summary>
@@ -41,18 +41,18 @@ public class Change : MonoBehaviour
         /// </summary>
     void OnTriggerEnter(Collider col)
     {
-        // temp blocks further swaps for 3 s (m_Wait), so the vehicle just activated inside the
+        // locked blocks further swaps for 3 s (m_Wait), so the vehicle just activated inside the
         // trigger does not swap straight back.
-        if(col.CompareTag("Car")&&temp != true)
+        if(col.CompareTag("Car")&&locked != true)
         {
             
             // Runs at 0, 0.1 … 0.9 s: nine calls copy velocity, the tenth restores the follow
             // camera, so the side camera shows for about 0.9 s.
-            InvokeRepeating("Temp", 0, 0.1f);
+            InvokeRepeating("CarryVelocityToBike", 0, 0.1f);
             Car.SetActive(false);
             Bike.SetActive(true);
             Bike.transform.position = Car.transform.position;
-            temp = true;
+            locked = true;
             Camera.main.GetComponent<VehicleCameraController>().target = Bike.transform;
             // Child 0 of this trigger is where the side camera moves to.
             Camera.main.GetComponent<SideCam>().sideCamMovePos = transform.GetChild(0).gameObject;
@@ -61,14 +61,14 @@ public class Change : MonoBehaviour
             deactiveFollowCamera();
             StartCoroutine(m_Wait(3f));
         }
-        else if(col.CompareTag("Bike") && temp != true)
+        else if(col.CompareTag("Bike") && locked != true)
         {
             
-            InvokeRepeating("Temp1", 0, 0.1f);
+            InvokeRepeating("CarryVelocityToCar", 0, 0.1f);
             Bike.SetActive(false);
             Car.SetActive(true);
             Car.transform.position = Bike.transform.position;
-            temp = true;
+            locked = true;
             Camera.main.GetComponent<VehicleCameraController>().target = Car.transform;
             Camera.main.GetComponent<SideCam>().lookObject = Car;
             Camera.main.GetComponent<SideCam>().sideCamMovePos = transform.GetChild(0).gameObject;
@@ -80,10 +80,10 @@ public class Change : MonoBehaviour
     #endregion Monobehaviour callbacks
 
     /// <summary>
-    /// count is shared with Temp1; only one runs at a time because the 3 s lock outlasts the 0.9 s
-    /// cycle.
+    /// count is shared with CarryVelocityToCar; only one runs at a time because the 3 s lock
+    /// outlasts the 0.9 s cycle.
     /// </summary>
-    private void Temp()
+    private void CarryVelocityToBike()
     {
         // Reset to 0 on finish so the next swap again gets nine velocity copies.
         count++;
@@ -95,14 +95,14 @@ public class Change : MonoBehaviour
         else
         {
            
-            CancelInvoke("Temp");
+            CancelInvoke("CarryVelocityToBike");
             count = 0;
             activateFollowCamera();
             Debug.Log("RRRRRRRRRRRRRRR");
 
         }
     }
-    private void Temp1()
+    private void CarryVelocityToCar()
     {
         count++;
 
@@ -113,7 +113,7 @@ public class Change : MonoBehaviour
         else
         {
 
-            CancelInvoke("Temp1");
+            CancelInvoke("CarryVelocityToCar");
             count = 0;
             activateFollowCamera();
             Debug.Log("RRRRRRRRRRRRRRR");
@@ -135,6 +135,6 @@ public class Change : MonoBehaviour
     IEnumerator m_Wait(float wait)
     {
         yield return new WaitForSeconds(wait);
-        temp = false;
+        locked = false;
     }
 }

@@ -39,7 +39,7 @@ public class CheckPoint : MonoBehaviour
             nextVehicle = value;
         }
     }
-    private bool temp;
+    private bool locked;
     private int count;
      #region Monobehaviour callbacks
 
@@ -82,9 +82,9 @@ public class CheckPoint : MonoBehaviour
     void OnTriggerEnter(Collider col)
     {
         
-        if (col.CompareTag("Player")&& temp != true)
+        if (col.CompareTag("Player")&& locked != true)
         {
-            InvokeRepeating("Temp", 0, 0.1f);
+            InvokeRepeating("CarryVelocity", 0, 0.1f);
             initialVehicle.SetActive(false);
             nextVehicle.SetActive(true);
             nextVehicle.transform.position = initialVehicle.transform.position;
@@ -97,16 +97,16 @@ public class CheckPoint : MonoBehaviour
             // 0.9 s, which also stops this coroutine.
             StartCoroutine(m_Wait(3f));
             deactiveFollowCamera();
-            temp = true;
+            locked = true;
         }
-        else if(col.CompareTag("Bike") && temp != true)
+        else if(col.CompareTag("Bike") && locked != true)
         {
-            temp = true;
+            locked = true;
             StartCoroutine(m_Wait(3f));
         }
     }
     #endregion Monobehaviour callbacks
-    private void Temp()
+    private void CarryVelocity()
     {
         count++;
         // Calls 1–9 copy velocity, the tenth (at 0.9 s) finishes the swap.
@@ -114,7 +114,7 @@ public class CheckPoint : MonoBehaviour
             nextVehicle.GetComponent<Rigidbody>().velocity = initialVehicle.GetComponent<Rigidbody>().velocity;
         else
         {
-            CancelInvoke("Temp");
+            CancelInvoke("CarryVelocity");
             count = 0;
             activateFollowCamera();
             Debug.Log("2222222222222");
@@ -137,7 +137,7 @@ public class CheckPoint : MonoBehaviour
     IEnumerator m_Wait(float wait)
     {
         yield return new WaitForSeconds(wait);
-        temp = false;
+        locked = false;
     }
 
 
