@@ -14,31 +14,6 @@ public class CheckPoint : MonoBehaviour
     
     public GameObject nextVehicle;
     private GameObject effect;
-    /// <summary>
-    /// Aliases for the inspector fields; setting them changes the same vehicles.
-    /// </summary>
-    public GameObject firstVehicle
-    {
-        get
-        {
-            return initialVehicle;
-        }
-        set
-        {
-            initialVehicle = value;
-        }
-    }
-    public GameObject secondVehicle
-    {
-        get
-        {
-            return nextVehicle;
-        }
-        set
-        {
-            nextVehicle = value;
-        }
-    }
     private bool locked;
     private int count;
      #region Monobehaviour callbacks

@@ -411,7 +411,7 @@ public class GameManager : MonoBehaviour
 		for (int i = 0; i < RampTruckContainer.transform.childCount; i++) {
 			// Child 6 of every ramp truck carries the CheckPoint. All trucks get the same vehicle,
 			// looked up by the current checkpoint count.
-			RampTruckContainer.transform.GetChild (i).GetChild (6).GetComponent<CheckPoint> ().secondVehicle = playerVehiclesContainer.transform.GetChild (getLevelsProps.nextVehicleNumber[currentCheckPoint]).gameObject;
+			RampTruckContainer.transform.GetChild (i).GetChild (6).GetComponent<CheckPoint> ().nextVehicle = playerVehiclesContainer.transform.GetChild (getLevelsProps.nextVehicleNumber[currentCheckPoint]).gameObject;
 		}
 
 
@@ -433,7 +433,7 @@ public class GameManager : MonoBehaviour
 			// vehicle is neither positioned nor given to the camera.
 			for (int i = 0; i < RampTruckContainer.transform.childCount; i++) {
 
-				RampTruckContainer.transform.GetChild (i).GetChild (6).GetComponent<CheckPoint> ().firstVehicle = playerVehiclesContainer.transform.GetChild (getLevelsProps.initialVehicle).gameObject;
+				RampTruckContainer.transform.GetChild (i).GetChild (6).GetComponent<CheckPoint> ().initialVehicle = playerVehiclesContainer.transform.GetChild (getLevelsProps.initialVehicle).gameObject;
 				setPosition (LevelSelection.levelNo , playerVehiclesContainer.transform.GetChild (getLevelsProps.initialVehicle).gameObject);
 
 				Camera.main.GetComponent<VehicleCameraController>().target = playerVehiclesContainer.transform.GetChild (getLevelsProps.initialVehicle);
@@ -481,7 +481,7 @@ public class GameManager : MonoBehaviour
 
 		for (int i = 0; i < RampTruckContainer.transform.childCount; i++) {
 
-			RampTruckContainer.transform.GetChild (i).GetChild (6).GetComponent<CheckPoint> ().firstVehicle = obj;
+			RampTruckContainer.transform.GetChild (i).GetChild (6).GetComponent<CheckPoint> ().initialVehicle = obj;
 
 
 		}

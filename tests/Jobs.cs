@@ -160,8 +160,8 @@ public class Jobs : Play
         Do("wait 0.5");
         Assert.False(Camera.main.GetComponent<SideCam>().enabled);
         Assert.Equal("1 / 2", Get<Text>("CheckPoints").text);
-        Assert.Same(car, Get<CheckPoint>("CheckPoint").firstVehicle);
-        Assert.Same(bike, Get<CheckPoint>("CheckPoint").secondVehicle);
+        Assert.Same(car, Get<CheckPoint>("CheckPoint").initialVehicle);
+        Assert.Same(bike, Get<CheckPoint>("CheckPoint").nextVehicle);
         Do("enter CheckPoint Player", "exit CheckPoint Player", "wait 1");
         Assert.True(bike.activeSelf);
         Assert.False(car.activeSelf);
