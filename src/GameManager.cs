@@ -49,7 +49,6 @@ public class GameManager : MonoBehaviour
 	public Rigidbody myRigidbody;
 	public BikeControl bikeScript;
 	float restTime;
-	int gearst;
 	public float m_levelTimer;
 
 	public Text gamePlay_txtCheckPoint;
@@ -290,17 +289,16 @@ public class GameManager : MonoBehaviour
 	float thisAngle = -150f;
 	public void ShowBikeUI(){
 
-		gearst = bikeScript.currentGear;
 		BikeUI.speedText.text = ((int)bikeScript.speed).ToString();
 
 		if(bikeScript.bikeSetting.automaticGear)
 		{
 			// Automatic gearbox: a speed of 1 or less shows N. A moving bike shows its gear, or R
 			// when the gear is 0 or below.
-			if (gearst > 0 && bikeScript.speed >1)
+			if (bikeScript.currentGear > 0 && bikeScript.speed >1)
 			{
 				BikeUI.GearText.color = Color.green;
-				BikeUI.GearText.text = gearst.ToString();
+				BikeUI.GearText.text = bikeScript.currentGear.ToString();
 			}
 			else
 			{
@@ -325,7 +323,7 @@ public class GameManager : MonoBehaviour
 			if (bikeScript.currentGear != 0)
 			{
 				BikeUI.GearText.color = Color.green;
-				BikeUI.GearText.text = gearst.ToString();
+				BikeUI.GearText.text = bikeScript.currentGear.ToString();
 			}
 			else
 			{
@@ -559,8 +557,7 @@ public class GameManager : MonoBehaviour
 		// time yet, so any finish is stored.
 		if (getLevelsProps.levelTimer - m_levelTimer < PlayerPrefs.GetFloat ("Timer" + LevelSelection.levelNo) || PlayerPrefs.GetFloat ("Timer" + LevelSelection.levelNo) == 0) {
 
-			float finalTime = getLevelsProps.levelTimer - m_levelTimer;
-			PlayerPrefs.SetFloat ("Timer" + LevelSelection.levelNo, finalTime);
+			PlayerPrefs.SetFloat ("Timer" + LevelSelection.levelNo, getLevelsProps.levelTimer - m_levelTimer);
 		}
 
 		// Progress advances only when the highest unlocked level is finished, so replaying earlier
