@@ -16,7 +16,7 @@ public class ActivatingVehicleControl : MonoBehaviour
     {
         GameManager.instance.m_controlType = controlType;
         GameManager.instance.changeControls(controlType);
-        GameManager.instance.getMiniMapTarget(gameObject);
+        GameManager.instance.setMiniMapTarget(gameObject);
         // 0 registers a BikeControl, 1 a VehicleController; other values register neither.
         if (controlType == 0)
         {
@@ -27,7 +27,7 @@ public class ActivatingVehicleControl : MonoBehaviour
             GameManager.instance.vc = GetComponent<VehicleController>();
         }
         // Child order is fixed: child 0 holds the engine audio, child 1 the camera view container.
-        GameManager.instance.getAudio(transform.GetChild(0).gameObject);
+        GameManager.instance.setAudio(transform.GetChild(0).gameObject);
         // Sound off when the pref is 0, which includes never set.
         if (PlayerPrefs.GetInt("Sound") == 0)
             GameManager.instance.Audio.SetActive(false);

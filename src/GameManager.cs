@@ -286,7 +286,7 @@ public class GameManager : MonoBehaviour
 		vc.ResetVehicle ();
 	}
 
-	float thisAngle = -150f;
+	float needleAngle = -150f;
 	public void ShowBikeUI(){
 
 		BikeUI.speedText.text = ((int)bikeScript.speed).ToString();
@@ -336,9 +336,9 @@ public class GameManager : MonoBehaviour
 		// Needle angle = motorRPM / 20 − 175, clamped to −180..90. Example: 3500 rpm gives 0, and
 		// 5300 rpm or more pins at 90. The sign is flipped so rising rpm turns the needle
 		// clockwise.
-		thisAngle = bikeScript.motorRPM/20-175;
-		thisAngle = Mathf.Clamp(thisAngle, -180, 90);
-		BikeUI.tachometerNeedle.rectTransform.rotation = Quaternion.Euler(0, 0, -thisAngle);
+		needleAngle = bikeScript.motorRPM/20-175;
+		needleAngle = Mathf.Clamp(needleAngle, -180, 90);
+		BikeUI.tachometerNeedle.rectTransform.rotation = Quaternion.Euler(0, 0, -needleAngle);
 
 
 
@@ -415,7 +415,7 @@ public class GameManager : MonoBehaviour
 
 	}
 
-	public void getMiniMapTarget(GameObject val){
+	public void setMiniMapTarget(GameObject val){
 
 		mini_map.m_Target = val;
 
@@ -687,7 +687,7 @@ public class GameManager : MonoBehaviour
 	}
 
 
-	public void getAudio(GameObject val){
+	public void setAudio(GameObject val){
 	
 		Audio = val;
 	}
